@@ -469,6 +469,10 @@ namespace Dorderix.UI
 
 			AddEditItem addEdit = null;
 
+			// File > New acts as the Add button, and a double-click on the movie list as Edit.
+			if(sender.Equals(menuFileNew)) sender = addItem;
+			else if(sender.Equals(movieList)) sender = editItem;
+
 			// The edit button's text records which list is showing, so the display*_Click handlers
 			// must keep these strings exactly in step.
 			if(editItem.Text == "Edit Movie")
@@ -478,7 +482,7 @@ namespace Dorderix.UI
 				if(sender.Equals(addItem))
 				{
 					movie = new MovieType();
-					movie.Source = SourceType.Location;
+					movie.Source = SourceType.local;
 					// The new key is the current time as text with every non-word character
 					// stripped, so two items added within the same second get the same SourceID.
 					movie.SourceID = compReg.Replace(System.DateTime.Now.ToString(), String.Empty);
@@ -513,7 +517,7 @@ namespace Dorderix.UI
 				if(sender.Equals(addItem))
 				{
 					person = new MoviePersonType();
-					person.Source = SourceType.Location;
+					person.Source = SourceType.local;
 					person.SourceID = compReg.Replace(System.DateTime.Now.ToString(), String.Empty);
 				}
 				else if(sender.Equals(editItem) && peopleList.SelectedItems.Count > 0)

@@ -130,7 +130,7 @@ namespace Dorderix.Scraping
             MoviePersonType movieNode = new MoviePersonType();
 
             //the address of the movie person
-            movieNode.Source = SourceType.IMDB;
+            movieNode.Source = SourceType.imdb;
             // Takes the first tt or nm id in the path, for example "nm0000245" from
             // "/name/nm0000245/".
             movieNode.SourceID = DorderixRegEx.idNumber.Match(addressTail).ToString();
@@ -208,7 +208,7 @@ namespace Dorderix.Scraping
             MovieType movieNode = new MovieType();
 
             //the address of the movie
-            movieNode.Source = SourceType.IMDB;
+            movieNode.Source = SourceType.imdb;
             // The movie id comes from the final page path, for example "tt0111161" from
             // "/title/tt0111161/".
             movieNode.SourceID = DorderixRegEx.idNumber.Match(addressTail).ToString();
