@@ -1,14 +1,30 @@
 #!/usr/bin/env bash
-# run.sh test   builds everything and runs the tests
-# run.sh start  starts the program
+# run.sh test   builds everything, starts the stand-ins on a new database and runs the tests
+# run.sh start  starts the stand-ins and the program (its database: dorderix.sqlite)
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+pids=""
+trap 'kill $pids 2>/dev/null || true' EXIT
+
+# stand_in PORT PROGRAM ARGS...: starts a stand-in from stubs/ and waits for its port
+stand_in() {
+  local port=$1; shift
+  dotnet "$@" & pids="$pids $!"
+  for _ in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/$port) 2>/dev/null && return; sleep 0.2; done
+  echo "stand-in on port $port did not start" >&2; exit 1
+}
+
 case "${1:-}" in
   test)
-    xvfb-run -a dotnet test Dorderix.slnx ;;
+    dotnet build Dorderix.slnx -v q -nologo
+    db=$(mktemp -u /tmp/dorderix-test.XXXXXX.sqlite)
+    stand_in 14331 stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14331 "$db" 002_DorderixSerialization/schema.sql
+    xvfb-run -a dotnet test Dorderix.slnx --no-build
+    rm -f "$db" ;;
   start)
-    dotnet build 001_DorderixUI -v q -nologo
+    dotnet build Dorderix.slnx -v q -nologo
+    stand_in 14330 stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 dorderix.sqlite 002_DorderixSerialization/schema.sql
     if [ -n "${DISPLAY:-}" ]; then mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe
     else xvfb-run -a mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe; fi ;;
   *) echo "usage: run.sh test|start" >&2; exit 2 ;;
