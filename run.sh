@@ -1,9 +1,11 @@
 #!/usr/bin/env bash
-# run.sh test   builds everything, starts the stand-ins on a new database and runs the tests
+# run.sh test   builds everything, starts the stand-ins (a new database) and runs the tests
 # run.sh start  starts the stand-ins and the program (its database: dorderix.sqlite)
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# the scraper's http://www.imdb.com is the IMDb stand-in (stubs/Web), reached as a proxy
+export http_proxy=http://127.0.0.1:14380
 pids=""
 trap 'kill $pids 2>/dev/null || true' EXIT
 
@@ -20,11 +22,13 @@ case "${1:-}" in
     dotnet build Dorderix.slnx -v q -nologo
     db=$(mktemp -u /tmp/dorderix-test.XXXXXX.sqlite)
     stand_in 14331 stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14331 "$db" 002_DorderixSerialization/schema.sql
-    xvfb-run -a dotnet test Dorderix.slnx --no-build
+    stand_in 14380 stubs/Web/bin/Debug/net10.0/Web.dll 14380
+    xvfb-run -a dotnet test Dorderix.slnx --no-build "${@:2}"
     rm -f "$db" ;;
   start)
     dotnet build Dorderix.slnx -v q -nologo
     stand_in 14330 stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 dorderix.sqlite 002_DorderixSerialization/schema.sql
+    stand_in 14380 stubs/Web/bin/Debug/net10.0/Web.dll 14380
     if [ -n "${DISPLAY:-}" ]; then mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe
     else xvfb-run -a mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe; fi ;;
   *) echo "usage: run.sh test|start" >&2; exit 2 ;;

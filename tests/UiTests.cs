@@ -5,6 +5,9 @@ using Dorderix.Schema;
 using Dorderix.UI;
 using Xunit;
 
+// The serializers share one static connection, as the program does on its one thread.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Dorderix.Tests
 {
 	public class UiTests

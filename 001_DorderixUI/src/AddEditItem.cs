@@ -1,4 +1,5 @@
 using Dorderix.Schema;
+using Dorderix.Serialization;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,7 +8,8 @@ namespace Dorderix.UI
 {
 	/// <summary>
 	/// Adds or edits one movie or person. OK writes the fields into the record it was given;
-	/// Cancel leaves the record as it was.
+	/// Cancel leaves the record as it was. Search Online looks the record up and copies the stored
+	/// result into the record and the fields.
 	/// </summary>
 	public class AddEditItem : System.Windows.Forms.Form
 	{
@@ -20,6 +22,7 @@ namespace Dorderix.UI
 		private TextBox firstField;
 		private TextBox secondField;
 		private DateTimePicker birthDate;
+		private Button searchOnline;
 		private Button okButton;
 		private Button cancelButton;
 
@@ -55,6 +58,7 @@ namespace Dorderix.UI
 			this.firstField = new System.Windows.Forms.TextBox();
 			this.secondField = new System.Windows.Forms.TextBox();
 			this.birthDate = new System.Windows.Forms.DateTimePicker();
+			this.searchOnline = new System.Windows.Forms.Button();
 			this.okButton = new System.Windows.Forms.Button();
 			this.cancelButton = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -85,6 +89,15 @@ namespace Dorderix.UI
 			this.birthDate.Size = new System.Drawing.Size(232, 20);
 			this.birthDate.TabIndex = 2;
 			// 
+			// searchOnline
+			// 
+			this.searchOnline.Location = new System.Drawing.Point(8, 108);
+			this.searchOnline.Name = "searchOnline";
+			this.searchOnline.Size = new System.Drawing.Size(96, 23);
+			this.searchOnline.TabIndex = 3;
+			this.searchOnline.Text = "Search Online...";
+			this.searchOnline.Click += new System.EventHandler(this.searchOnline_Click);
+			// 
 			// okButton
 			// 
 			this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -114,6 +127,7 @@ namespace Dorderix.UI
 			this.Controls.Add(this.firstField);
 			this.Controls.Add(this.secondField);
 			this.Controls.Add(this.birthDate);
+			this.Controls.Add(this.searchOnline);
 			this.Controls.Add(this.okButton);
 			this.Controls.Add(this.cancelButton);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -141,6 +155,38 @@ namespace Dorderix.UI
 				if(birthDate.Checked)
 					birthDate.Value = person.BirthDate;
 			}
+		}
+
+		private void searchOnline_Click(object sender, EventArgs e)
+		{
+			Search search = new Search();
+			search.IsMovieSearch = movie != null;
+
+			// myScrape stays null after Cancel; FileName is the source id of the stored record.
+			if(search.ShowDialog() != DialogResult.OK || search.myScrape == null)
+				return;
+
+			if(movie != null)
+			{
+				MovieType found = MovieSerializer.Deserialize(SourceType.imdb, search.myScrape.FileName);
+				movie.Source = found.Source;
+				movie.SourceID = found.SourceID;
+				movie.Title = found.Title;
+				movie.Release = found.Release;
+				movie.MoviePerson = found.MoviePerson;
+			}
+			else
+			{
+				MoviePersonType found = PersonSerializer.Deserialize(SourceType.imdb, search.myScrape.FileName);
+				person.Source = found.Source;
+				person.SourceID = found.SourceID;
+				person.FirstName = found.FirstName;
+				person.LastName = found.LastName;
+				person.BirthDate = found.BirthDate;
+				person.Movie = found.Movie;
+			}
+
+			ShowRecord();
 		}
 
 		private void okButton_Click(object sender, EventArgs e)
