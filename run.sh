@@ -1,13 +1,14 @@
 #!/usr/bin/env bash
 # run.sh test   builds everything, starts the stand-ins (a new database) and runs the tests
 # run.sh start  starts the stand-ins and the program (its database: dorderix.sqlite)
+# run.sh example person NAME | movie TITLE   asks the DORDERIX web-service stand-in
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 # the scraper's http://www.imdb.com is the IMDb stand-in (stubs/Web), reached as a proxy
 export http_proxy=http://127.0.0.1:14380
 pids=""
-trap 'kill $pids 2>/dev/null || true' EXIT
+trap 'kill $pids 2>/dev/null; wait' EXIT
 
 # stand_in PORT PROGRAM ARGS...: starts a stand-in from stubs/ and waits for its port
 stand_in() {
@@ -31,5 +32,10 @@ case "${1:-}" in
     stand_in 14380 stubs/Web/bin/Debug/net10.0/Web.dll 14380
     if [ -n "${DISPLAY:-}" ]; then mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe
     else xvfb-run -a mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe; fi ;;
-  *) echo "usage: run.sh test|start" >&2; exit 2 ;;
+  example)
+    dotnet build examples/DorderixLookup -v q -nologo >/dev/null
+    dotnet build stubs/Web -v q -nologo >/dev/null
+    stand_in 14380 stubs/Web/bin/Debug/net10.0/Web.dll 14380 >/dev/null
+    mono examples/DorderixLookup/bin/Debug/net48/DorderixLookup.exe "${@:2}" ;;
+  *) echo "usage: run.sh test|start|example" >&2; exit 2 ;;
 esac

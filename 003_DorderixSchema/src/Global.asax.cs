@@ -86,8 +86,23 @@ namespace Dorderix.Schema
 		[System.Xml.Serialization.XmlElementAttribute(DataType="gYear", IsNullable=true)]
 		public string Release;
 
-		[System.Xml.Serialization.XmlElementAttribute("MoviePerson")]
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
 		public MoviePersonCollection MoviePerson;
+
+		/// <summary>
+		/// The people as they travel in the web service's messages, one MoviePerson element each;
+		/// XmlSerializer can't write the Hashtable-based collection itself.
+		/// </summary>
+		[System.Xml.Serialization.XmlElementAttribute("MoviePerson")]
+		public MoviePersonType[] MoviePersonList
+		{
+			get { return MoviePerson == null ? null : (MoviePersonType[]) new ArrayList(MoviePerson.Values).ToArray(typeof(MoviePersonType)); }
+			set
+			{
+				MoviePerson = new MoviePersonCollection();
+				if(value != null) foreach(MoviePersonType person in value) MoviePerson.Add(person);
+			}
+		}
 	}
 
 	[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.cinemacatalog.example/dorderix.xsd")]
@@ -106,8 +121,22 @@ namespace Dorderix.Schema
 		[System.Xml.Serialization.XmlElementAttribute(DataType="date")]
 		public System.DateTime BirthDate;
 		
-		[System.Xml.Serialization.XmlElementAttribute("Movie")]
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
 		public MovieCollection Movie;
+
+		/// <summary>
+		/// The movies as they travel in the web service's messages, one Movie element each.
+		/// </summary>
+		[System.Xml.Serialization.XmlElementAttribute("Movie")]
+		public MovieType[] MovieList
+		{
+			get { return Movie == null ? null : (MovieType[]) new ArrayList(Movie.Values).ToArray(typeof(MovieType)); }
+			set
+			{
+				Movie = new MovieCollection();
+				if(value != null) foreach(MovieType movie in value) Movie.Add(movie);
+			}
+		}
 
 		public string WholeName
 		{

@@ -1,5 +1,5 @@
 // Stand-ins for hosts that can't be had here, for this machine only, answering from catalogue.json:
-// IMDb's pages for the scraper (Imdb.cs). Usage: Web PORT
+// IMDb's pages for the scraper (Imdb.cs) and the DORDERIX web service (Dorderix.cs). Usage: Web PORT
 using System.Text.Json;
 
 var catalogue = JsonSerializer.Deserialize<Catalogue>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "catalogue.json")),
@@ -9,6 +9,7 @@ builder.Logging.ClearProviders();
 var app = builder.Build();
 app.Urls.Add("http://127.0.0.1:" + args[0]);
 Imdb.Map(app, catalogue);
+Dorderix.Map(app, catalogue);
 Console.WriteLine("web stand-ins listening on 127.0.0.1:" + args[0]);
 app.Run();
 
