@@ -164,7 +164,7 @@ class Session(TcpClient client, string connectionString)
 
 	void Execute(SqliteConnection conn, string sql, IEnumerable<(string Name, object? Value)> parameters, bool fmtOnly, bool browse, byte doneToken)
 	{
-		if (sql.Trim().Length == 0) { Done(doneToken, 0x01, 0, 0); return; }
+		if (sql.Trim().Length == 0) { Done(doneToken, 0, 0, 0); return; }
 		using var cmd = conn.CreateCommand();
 		cmd.CommandText = sql;
 		foreach (var p in parameters) cmd.Parameters.AddWithValue(p.Name, p.Value ?? DBNull.Value);
@@ -183,15 +183,15 @@ class Session(TcpClient client, string connectionString)
 					Row(reader, kinds);
 					rows++;
 				}
-				Done(doneToken, 0x11, 0xC1, rows);
+				Done(doneToken, 0x10, 0xC1, rows);
 			} while (reader.NextResult());
-			if (!results) Done(doneToken, 0x11, 0xC3, reader.RecordsAffected);
+			if (!results) Done(doneToken, 0x10, 0xC3, reader.RecordsAffected);
 		}
 		catch (SqliteException e)
 		{
 			// A primary key or unique failure is SQL Server's 2627, which the serializers expect.
-			Error(e.SqliteErrorCode == 19 ? 2627 : 50000, e.Message);
-			Done(doneToken, 0x03, 0, 0);
+			Error(e.SqliteExtendedErrorCode is 1555 or 2067 ? 2627 : 50000, e.Message);
+			Done(doneToken, 0x02, 0, 0);
 		}
 	}
 
@@ -271,6 +271,7 @@ class Session(TcpClient client, string connectionString)
 		w.Write((ushort)message.Length); w.Write(text); w.Write((byte)0); w.Write((byte)0); w.Write(1);
 	}
 
+	// DONE, DONEINPROC or DONEPROC, with the MORE bit set until the reply's last one.
 	void Done(byte token, ushort status, ushort command, long rows)
 	{
 		lastDone = (int)reply.Position;
