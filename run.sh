@@ -5,8 +5,9 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-# the scraper's http://www.imdb.com is the IMDb stand-in (stubs/Web), reached as a proxy
-export http_proxy=http://127.0.0.1:14380
+# the scraper's http://www.imdb.com is the IMDb stand-in (stubs/Web), reached as a proxy; only the
+# tests and the program get it, so that the build still reaches NuGet
+imdb=http://127.0.0.1:14380
 pids=""
 trap 'kill $pids 2>/dev/null; wait' EXIT
 
@@ -24,12 +25,13 @@ case "${1:-}" in
     db=$(mktemp -u /tmp/dorderix-test.XXXXXX.sqlite)
     stand_in 14331 stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14331 "$db" 002_DorderixSerialization/schema.sql
     stand_in 14380 stubs/Web/bin/Debug/net10.0/Web.dll 14380
-    xvfb-run -a dotnet test Dorderix.slnx --no-build "${@:2}"
+    http_proxy=$imdb xvfb-run -a dotnet test Dorderix.slnx --no-build "${@:2}"
     rm -f "$db" ;;
   start)
     dotnet build Dorderix.slnx -v q -nologo
     stand_in 14330 stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 dorderix.sqlite 002_DorderixSerialization/schema.sql
     stand_in 14380 stubs/Web/bin/Debug/net10.0/Web.dll 14380
+    export http_proxy=$imdb
     if [ -n "${DISPLAY:-}" ]; then mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe
     else xvfb-run -a mono 001_DorderixUI/bin/Debug/net48/Dorderix.UI.exe; fi ;;
   example)
