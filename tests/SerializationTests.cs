@@ -2,7 +2,9 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Dorderix.Schema;
 using Dorderix.Serialization;
@@ -32,20 +34,41 @@ namespace Dorderix.Tests
 			return rows.Rows.Count;
 		}
 
+		// Runs action with the given current culture, then puts the old one back.
+		internal static void InCulture(string name, Action action)
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
 		[Fact]
 		public void ProgramStartsWithStoredMoviesAndPeopleInItsLists()
 		{
 			MovieType movie = Movie("start-tt", "Starting Film", "2004");
 			movie.MoviePerson.Add(Person("start-nm", "Sam", "Start", new DateTime(1970, 1, 2)));
+			movie.MoviePerson.Add(Person("start-nm2", "Nell", "Nodate", new DateTime()));
 			MovieSerializer.Serialize(movie);
 
-			using(DorderixUi form = new DorderixUi())
+			// ar-SA's calendar holds no date before 1900, so a missing birth date is not formatted.
+			InCulture("ar-SA", delegate
 			{
-				ListViewItem film = ((ListView) form.Controls.Find("movieList", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "Starting Film");
-				Assert.Equal("2004", film.SubItems[1].Text);
-				ListViewItem person = ((ListView) form.Controls.Find("peopleList", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "Sam Start");
-				Assert.Equal(new DateTime(1970, 1, 2).ToShortDateString(), person.SubItems[1].Text);
-			}
+				using(DorderixUi form = new DorderixUi())
+				{
+					ListViewItem film = ((ListView) form.Controls.Find("movieList", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "Starting Film");
+					Assert.Equal("2004", film.SubItems[1].Text);
+					ListView people = (ListView) form.Controls.Find("peopleList", true)[0];
+					Assert.Equal(new DateTime(1970, 1, 2).ToShortDateString(), people.Items.Cast<ListViewItem>().Single(i => i.Text == "Sam Start").SubItems[1].Text);
+					Assert.Equal("", people.Items.Cast<ListViewItem>().Single(i => i.Text == "Nell Nodate").SubItems[1].Text);
+				}
+			});
 		}
 
 		[Fact]
@@ -67,7 +90,7 @@ namespace Dorderix.Tests
 		}
 
 		[Fact]
-		public void SecondSerializeOfTheSameRecordLeavesOneRow()
+		public void SecondSerializeOfTheSameRecordLeavesOneRowAndOtherInsertFailuresThrow()
 		{
 			MovieType movie = Movie("twice-tt", "Twice", "2010");
 			MoviePersonType person = Person("twice-nm", "Tom", "Twice", new DateTime());
@@ -78,6 +101,9 @@ namespace Dorderix.Tests
 			Assert.Equal(1, Rows("MovieTable", "twice-tt"));
 			Assert.Equal(1, Rows("PersonTable", "twice-nm"));
 			Assert.Equal(new DateTime(), PersonSerializer.Deserialize(SourceType.local, "twice-nm").BirthDate);
+
+			// A person without a key breaks the NOT NULL rule, which is no duplicate.
+			Assert.Throws<SqlException>(() => PersonSerializer.Serialize(Person(null, "No", "Key", new DateTime())));
 		}
 
 		[Fact]

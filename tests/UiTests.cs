@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Dorderix.Schema;
 using Dorderix.UI;
@@ -41,6 +42,44 @@ namespace Dorderix.Tests
 				((Button) dialog.Controls[button]).PerformClick();
 			};
 			return dialog.ShowDialog();
+		}
+
+		// Runs open, answering with OK the Add or Edit dialog that it opens.
+		static void AnswerOpened(string first, string second, Action open)
+		{
+			EventHandler answer = delegate
+			{
+				AddEditItem dialog = Application.OpenForms.OfType<AddEditItem>().FirstOrDefault(f => f.Visible);
+				if(dialog == null || dialog.DialogResult == DialogResult.OK) return;
+				dialog.Controls["firstField"].Text = first;
+				dialog.Controls["secondField"].Text = second;
+				((Button) dialog.Controls["okButton"]).PerformClick();
+			};
+			Application.Idle += answer;
+			try
+			{
+				open();
+			}
+			finally
+			{
+				Application.Idle -= answer;
+			}
+		}
+
+		[Fact]
+		public void FileNewAddsAMovieAndADoubleClickEditsIt()
+		{
+			using(DorderixUi form = new DorderixUi())
+			{
+				form.Show();
+				ListView movies = (ListView) form.Controls.Find("movieList", true)[0];
+				AnswerOpened("Brand New", "2020", () => form.Menu.MenuItems[0].MenuItems[0].PerformClick());
+				movies.Items.Cast<ListViewItem>().Single(i => i.Text == "Brand New").Selected = true;
+
+				AnswerOpened("Renamed", "2021", () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(movies, new object[] { EventArgs.Empty }));
+				Assert.Equal("2021", movies.Items.Cast<ListViewItem>().Single(i => i.Text == "Renamed").SubItems[1].Text);
+				Assert.DoesNotContain(movies.Items.Cast<ListViewItem>(), i => i.Text == "Brand New");
+			}
 		}
 
 		[Fact]

@@ -67,7 +67,7 @@ namespace Dorderix.UI
 
 		public void DisplayPersonDetails(MoviePersonType person)
 		{
-			detailText.Text = person.WholeName + Environment.NewLine + "Born: " + person.BirthDate.ToShortDateString() + Environment.NewLine
+			detailText.Text = person.WholeName + Environment.NewLine + "Born: " + (person.BirthDate.Year > 1800 ? person.BirthDate.ToShortDateString() : String.Empty) + Environment.NewLine
 				+ "Source ID: " + person.SourceID + Environment.NewLine + Environment.NewLine + "Movies:";
 
 			linkedList.Items.Clear();

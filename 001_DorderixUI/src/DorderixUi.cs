@@ -483,9 +483,9 @@ namespace Dorderix.UI
 				{
 					movie = new MovieType();
 					movie.Source = SourceType.local;
-					// The new key is the current time as text with every non-word character
-					// stripped, so two items added within the same second get the same SourceID.
-					movie.SourceID = compReg.Replace(System.DateTime.Now.ToString(), String.Empty);
+					// The new key is the current time, in the fixed-width round-trip form down to
+					// the tick, with every non-word character stripped.
+					movie.SourceID = compReg.Replace(System.DateTime.Now.ToString("o"), String.Empty);
 				}
 				else if(sender.Equals(editItem) && movieList.SelectedItems.Count > 0)
 				{
@@ -518,7 +518,7 @@ namespace Dorderix.UI
 				{
 					person = new MoviePersonType();
 					person.Source = SourceType.local;
-					person.SourceID = compReg.Replace(System.DateTime.Now.ToString(), String.Empty);
+					person.SourceID = compReg.Replace(System.DateTime.Now.ToString("o"), String.Empty);
 				}
 				else if(sender.Equals(editItem) && peopleList.SelectedItems.Count > 0)
 				{
@@ -639,8 +639,10 @@ namespace Dorderix.UI
 				item = new ListViewItem();
 
 				item.Text = person.WholeName;
-				// The birthdate column sorts as text because the list sorts on Text only.
-				item.SubItems.Add(person.BirthDate.ToShortDateString());
+				// The birthdate column sorts as text because the list sorts on Text only. As in
+				// PersonSerializer, a date before 1800 is no birth date, and is left blank: the
+				// year 1 lies outside some cultures' calendars, such as ar-SA's.
+				item.SubItems.Add(person.BirthDate.Year > 1800 ? person.BirthDate.ToShortDateString() : String.Empty);
 				item.SubItems.Add(person.SourceID);
 
 				peopleList.Items.Add(item);

@@ -40,12 +40,14 @@ namespace Dorderix.Serialization
 			// Update the database
 			try 
 			{ 
-				// A SqlException, such as one from a film already stored, is swallowed so the
-				// linked people and roles are still written.
+				// A film already stored (SQL Server's 2627) is ignored so the linked people and roles
+				// are still written; any other SqlException reaches the caller.
 				DorderixSqlDataAdapter.Update(DorderixDataSet,"MovieTable"); 
 			} 
-			catch (SqlException) 
+			catch (SqlException e) 
 			{ 
+				if (e.Number != 2627)
+					throw;
 			}
 
 			// Save the cast and crew (Person) and the roles they played
@@ -102,7 +104,7 @@ namespace Dorderix.Serialization
 
 			// Implicit join: only people with a role row for this film are returned, and a person
 			// with several roles for it comes back once per role.
-			SqlStr = "SELECT PT.Source, PT.SourceID, PT.FirstName, PT.LastName " + 
+			SqlStr = "SELECT PT.Source, PT.SourceID, PT.FirstName, PT.LastName, PT.Birthdate " + 
 				"FROM PersonTable PT, RolesTable RT " + 
 				"WHERE RT.movieSource = @Source AND " +
 				"      RT.movieID     = @SourceID AND " +
@@ -127,8 +129,9 @@ namespace Dorderix.Serialization
 				person.FirstName = (string)Dorderix["FirstName"];
 				person.LastName  = (string)Dorderix["LastName"];
 
-				if (person.BirthDate.Year > 1800)
-					DorderixRow["Birthdate"] = person.BirthDate;
+				// A NULL Birthdate leaves BirthDate at its default value, as in PersonSerializer.
+				if (Dorderix["Birthdate"] != System.DBNull.Value)
+					person.BirthDate = (DateTime) Dorderix["Birthdate"];
 					
 				// Add the Person
 				movie.MoviePerson.Add(person);

@@ -43,12 +43,14 @@ namespace Dorderix.Serialization
 			// Update the database
 			try 
 			{ 
-				// A SqlException, such as one from a duplicate person, is ignored so the films and
-				// roles below are still saved.
+				// A duplicate person (SQL Server's 2627) is ignored so the films and roles below are
+				// still saved; any other SqlException reaches the caller.
 				DorderixSqlDataAdapter.Update(DorderixDataSet,"PersonTable"); 
 			} 
-			catch (SqlException) 
+			catch (SqlException e) 
 			{ 
+				if (e.Number != 2627)
+					throw;
 			}
 
 			if(person.Movie != null && person.Movie.Count > 0)

@@ -42,11 +42,14 @@ namespace Dorderix.Serialization
 			// Update the database
 			try 
 			{ 
-				// A SqlException, such as one from an existing role, is swallowed.
+				// An existing role (SQL Server's 2627) is ignored; any other SqlException reaches the
+				// caller.
 				DorderixSqlDataAdapter.Update(DorderixDataSet,"RolesTable"); 
 			} 
-			catch (SqlException) 
+			catch (SqlException e) 
 			{ 
+				if (e.Number != 2627)
+					throw;
 			}
 		}
 	}
