@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Windows.Forms;
 using Dorderix.Schema;
 using Dorderix.Scraping;
@@ -26,16 +27,20 @@ namespace Dorderix.Tests
 		}
 
 		[Fact]
-		public void ScrapeMoviePersonWithSeveralHitsFollowsTheFirst()
+		public void ScrapeMoviePersonWithSeveralHitsFollowsTheFirstAndWithNoneStoresNothing()
 		{
 			ImdbScraper scraper = new ImdbScraper();
-			scraper.ScrapeMoviePerson("lee");
+			// The page's English month names are read alike under a culture with another calendar.
+			SerializationTests.InCulture("ar-SA", () => scraper.ScrapeMoviePerson("lee"));
 			Assert.Equal("nm0000202", scraper.FileName);
 
 			MoviePersonType person = PersonSerializer.Deserialize(SourceType.imdb, "nm0000202");
 			Assert.Equal("Marcus Lee", person.WholeName);
 			Assert.Equal(new DateTime(1962, 11, 2), person.BirthDate);
 			Assert.Equal(new[] { "Night Harbour 1987", "The Long Night 1994" }, person.Movie.Values.Cast<MovieType>().Select(m => m.Title + " " + m.Release).OrderBy(t => t));
+
+			// A results page with no hit is not followed to the site's home page.
+			Assert.Throws<WebException>(() => new ImdbScraper().ScrapeMoviePerson("nobody"));
 		}
 
 		[Fact]

@@ -44,7 +44,7 @@ namespace Dorderix.Scraping
             Regex destAddress = new Regex(@"/name/nm[0-9]+/", RegexOptions.Singleline);
 
             //create our address
-            address = new Uri(urlRoot + name + person);
+            address = new Uri(urlRoot + name + HttpUtility.UrlEncode(person));
 
             // GetPersonOrMovie runs before ParsePerson because it sets addressTail, which
             // ParsePerson reads for the SourceID.
@@ -68,7 +68,7 @@ namespace Dorderix.Scraping
             Regex destAddress = new Regex(@"/title/tt[0-9]+/", RegexOptions.Singleline);
 
             //create our address
-            address = new Uri(urlRoot + title + movie);
+            address = new Uri(urlRoot + title + HttpUtility.UrlEncode(movie));
 
             // GetPersonOrMovie runs before ParseMovie because it sets addressTail, which
             // ParseMovie reads for the SourceID.
@@ -100,8 +100,10 @@ namespace Dorderix.Scraping
                 htmlPage = DorderixRegEx.searchHeadRemove.Replace(htmlPage, string.Empty);
                 htmlPage = DorderixRegEx.searchTailRemove.Replace(htmlPage, string.Empty);
 
-                // If no link matches, addressTail becomes empty and the root page is fetched.
+                // No matching link means no record: the site's root page is not read in its place.
                 addressTail = destAddress.Match(htmlPage).ToString();
+                if (addressTail == string.Empty)
+                    throw new WebException("No search result links to a record: " + page);
                 page = new Uri(urlRoot + addressTail);
 
                 // This second read overwrites addressTail with the path of the record page.
@@ -276,9 +278,9 @@ namespace Dorderix.Scraping
                 //regular expression for the birthdate
                 Regex birthdateReg = new Regex(@"day=(?<day>\d+).*month=(?<month>[^""]*).*BornInYear\?(?<year>\d{4})", RegexOptions.Singleline|RegexOptions.IgnoreCase);
                 Match birth = birthdateReg.Match(htmlNugget);
-                // Builds text like "June 5, 1960"; if the pattern fails, the empty groups make
-                // DateTime.Parse throw, and the result depends on the current culture.
-                theDate = DateTime.Parse(birth.Groups["month"].Value + " " + birth.Groups["day"].Value + ", " + birth.Groups["year"].Value);
+                // Builds text like "June 5, 1960", read with English month names whatever the
+                // current culture; if the pattern fails, the empty groups make DateTime.Parse throw.
+                theDate = DateTime.Parse(birth.Groups["month"].Value + " " + birth.Groups["day"].Value + ", " + birth.Groups["year"].Value, System.Globalization.CultureInfo.InvariantCulture);
             }
             else // no birthdate section, so the regex is not applied
             {

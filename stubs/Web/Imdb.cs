@@ -29,6 +29,9 @@ static class Imdb
 			return Html(page.Append("</table></body></html>"));
 		});
 
+		// The site's home page, which holds no record.
+		app.MapGet("/", () => Html(new StringBuilder("<html><head><title>IMDb</title></head><body><p>Movies and people</p></body></html>")));
+
 		app.MapGet("/title/{id}", (string id) =>
 		{
 			Film? film = catalogue.Films.FirstOrDefault(f => f.Id == id);
