@@ -16,8 +16,8 @@ namespace Dorderix.Scraping
         private string addressTail = string.Empty;
 
         private const string urlRoot = "http://www.imdb.com";
-        private const string title = "/find?tt=on;mx=5;q=";
-        private const string name = "/find?nm=on;mx=5;q=";
+        private const string titleSearch = "/find?tt=on;mx=5;q=";
+        private const string nameSearch = "/find?nm=on;mx=5;q=";
 
         /// <summary>
         /// The file name to be used in mixing stuff up later on
@@ -44,7 +44,7 @@ namespace Dorderix.Scraping
             Regex destAddress = new Regex(@"/name/nm[0-9]+/", RegexOptions.Singleline);
 
             //create our address
-            address = new Uri(urlRoot + name + HttpUtility.UrlEncode(person));
+            address = new Uri(urlRoot + nameSearch + HttpUtility.UrlEncode(person));
 
             // GetPersonOrMovie runs before ParsePerson because it sets addressTail, which
             // ParsePerson reads for the SourceID.
@@ -68,7 +68,7 @@ namespace Dorderix.Scraping
             Regex destAddress = new Regex(@"/title/tt[0-9]+/", RegexOptions.Singleline);
 
             //create our address
-            address = new Uri(urlRoot + title + HttpUtility.UrlEncode(movie));
+            address = new Uri(urlRoot + titleSearch + HttpUtility.UrlEncode(movie));
 
             // GetPersonOrMovie runs before ParseMovie because it sets addressTail, which
             // ParseMovie reads for the SourceID.
@@ -129,13 +129,13 @@ namespace Dorderix.Scraping
             Regex yearReg = new Regex(@"\d+");
 
             //create base node
-            MoviePersonType movieNode = new MoviePersonType();
+            MoviePersonType personNode = new MoviePersonType();
 
             //the address of the movie person
-            movieNode.Source = SourceType.imdb;
+            personNode.Source = SourceType.imdb;
             // Takes the first tt or nm id in the path, for example "nm0000245" from
             // "/name/nm0000245/".
-            movieNode.SourceID = DorderixRegEx.idNumber.Match(addressTail).ToString();
+            personNode.SourceID = DorderixRegEx.idNumber.Match(addressTail).ToString();
 
             // The greedy match runs from the first "<title>" to the last "</title>" on the page.
             string fullname = DorderixRegEx.pageTitle.Match(htmlPage).ToString();
@@ -145,21 +145,21 @@ namespace Dorderix.Scraping
             fullname = fullname.Substring(7, fullname.Length - 15);
 
             //split up the name
-            movieNode.FirstName = fullname;
-            movieNode.LastName = string.Empty;
+            personNode.FirstName = fullname;
+            personNode.LastName = string.Empty;
             // Only the first space splits, so "A B C" gives first name "A" and last name "B C"; a
             // leading space or no space leaves the whole name in FirstName.
             if (fullname.IndexOf(" ") > 0)
             {
-                movieNode.FirstName = fullname.Substring(0, fullname.IndexOf(" "));
-                movieNode.LastName = fullname.Substring(fullname.IndexOf(" ") + 1);
+                personNode.FirstName = fullname.Substring(0, fullname.IndexOf(" "));
+                personNode.LastName = fullname.Substring(fullname.IndexOf(" ") + 1);
             }
 
             //isolate the birthdate data
-            movieNode.BirthDate = parseBirthdate(birthdate.Match(htmlPage).Value);
+            personNode.BirthDate = parseBirthdate(birthdate.Match(htmlPage).Value);
 
             //create the movie collection
-            movieNode.Movie = new MovieCollection();
+            personNode.Movie = new MovieCollection();
 
             //isolate the movie list portion and apply the regex
             htmlPage = filmography.Match(htmlPage).Value;
@@ -189,10 +189,10 @@ namespace Dorderix.Scraping
                 movie.Title = titleReg.Match(movie.Title).ToString().Trim();
 
                 //add the node to the collection
-                movieNode.Movie.Add(movie);
+                personNode.Movie.Add(movie);
             }
 
-            return movieNode;
+            return personNode;
         }
 
         /// <summary>
