@@ -121,17 +121,17 @@ namespace Dorderix.Serialization
 			// Fill the app object with the DataSet
 			DorderixSqlDataAdapter.Fill(DorderixDataSet,"PersonTable");
 
-			foreach(DataRow Dorderix in DorderixDataSet.Tables["PersonTable"].Rows)
+			foreach(DataRow DorderixPersonRow in DorderixDataSet.Tables["PersonTable"].Rows)
 			{
 				MoviePersonType person = new MoviePersonType();
-				person.Source    = StringToSource.Convert((string)Dorderix["Source"]);
-				person.SourceID  = (string)Dorderix["SourceID"];
-				person.FirstName = (string)Dorderix["FirstName"];
-				person.LastName  = (string)Dorderix["LastName"];
+				person.Source    = StringToSource.Convert((string)DorderixPersonRow["Source"]);
+				person.SourceID  = (string)DorderixPersonRow["SourceID"];
+				person.FirstName = (string)DorderixPersonRow["FirstName"];
+				person.LastName  = (string)DorderixPersonRow["LastName"];
 
 				// A NULL Birthdate leaves BirthDate at its default value, as in PersonSerializer.
-				if (Dorderix["Birthdate"] != System.DBNull.Value)
-					person.BirthDate = (DateTime) Dorderix["Birthdate"];
+				if (DorderixPersonRow["Birthdate"] != System.DBNull.Value)
+					person.BirthDate = (DateTime) DorderixPersonRow["Birthdate"];
 					
 				// Add the Person
 				movie.MoviePerson.Add(person);

@@ -117,15 +117,15 @@ namespace Dorderix.Serialization
 			// Fill the app object with the DataSet
 			DorderixSqlDataAdapter.Fill(DorderixDataSet,"MovieTable");
 
-			foreach(DataRow Dorderix in DorderixDataSet.Tables["MovieTable"].Rows)
+			foreach(DataRow DorderixMovieRow in DorderixDataSet.Tables["MovieTable"].Rows)
 			{
 				MovieType movie = new MovieType();
-				movie.Source    = StringToSource.Convert((string)Dorderix["Source"]);
+				movie.Source    = StringToSource.Convert((string)DorderixMovieRow["Source"]);
 				// These casts throw InvalidCastException if a column holds NULL, unlike the
 				// ToString reads above.
-				movie.SourceID  = (string)Dorderix["SourceID"];
-				movie.Title     = (string)Dorderix["Title"];
-				movie.Release   = (string)Dorderix["Release"];
+				movie.SourceID  = (string)DorderixMovieRow["SourceID"];
+				movie.Title     = (string)DorderixMovieRow["Title"];
+				movie.Release   = (string)DorderixMovieRow["Release"];
 				// Add the movie
 				person.Movie.Add(movie);
 			}
