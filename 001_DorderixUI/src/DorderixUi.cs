@@ -667,7 +667,7 @@ namespace Dorderix.UI
 
 		static String fileDirectory = 
 			Path.Combine(System.Environment.CurrentDirectory, "XmlFiles");
-		static String myPath = Path.Combine(System.Environment.CurrentDirectory, "Pictures");
+		static String pictureDirectory = Path.Combine(System.Environment.CurrentDirectory, "Pictures");
 
 		private Panel controlPanel;
 		private Panel listPanel;

@@ -97,7 +97,6 @@ namespace Dorderix.UI
 		private void goSearch_Click(object sender, EventArgs e)
 		{
 			myScrape = new ImdbScraper();			
-			string htmlData = string.Empty;
 			goSearch.Enabled = false;
 			// False, the default, means a person lookup; true means a film lookup.
 			if (!isMovieSearch)
