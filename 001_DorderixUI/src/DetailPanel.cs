@@ -31,6 +31,7 @@ namespace Dorderix.UI
 			this.detailText.Name = "detailText";
 			this.detailText.Size = new System.Drawing.Size(328, 80);
 			this.detailText.TabIndex = 0;
+			this.detailText.UseMnemonic = false;
 			// 
 			// linkedList
 			// 
